@@ -36,6 +36,7 @@ public class MetabalCameraSwitch : MonoBehaviour
 		this.cam.clearFlags = CameraClearFlags.Depth;
 		this.cam.depth = 1f;
 		this.metabalEffect.enabled = false;
+		PlayerPrefs.SetInt("effect", 1);
 	}
 
 	public void effectOn()
@@ -43,5 +44,6 @@ public class MetabalCameraSwitch : MonoBehaviour
 		this.cam.clearFlags = CameraClearFlags.Skybox;
 		this.cam.depth = 0f;
 		this.metabalEffect.enabled = true;
+		PlayerPrefs.SetInt("effect", 0);
 	}
 }

@@ -7,6 +7,7 @@ public class PlantsBehavior : MonoBehaviour
     public float speedT;
     public bool hasSecondStatus;
     public bool canTriggerSpeedup;
+    public bool hasGrown;
 
     // Start is called before the first frame update
     void Start()
@@ -59,6 +60,7 @@ public class PlantsBehavior : MonoBehaviour
           if (hasSecondStatus)
           {
                anim.SetBool("hasGrown", true);
+               hasGrown = true;
                canTriggerSpeedup = true;
           }
     }

@@ -245,7 +245,7 @@ public class PlayerController : MonoBehaviour
             {
                   touchstay = false;
             }
-            else if (touchingArea.Contains(Camera.main.WorldToScreenPoint(Input.GetTouch(0).position)) == false)
+            else if (touchingArea.Contains(Input.GetTouch(0).position) == false)
             {
                   touchstay = true;
             }
@@ -300,7 +300,7 @@ public class PlayerController : MonoBehaviour
 
         if (other.tag == "Seed")
         {
-            PlantBehavior pb = other.GetComponent<PlantBehavior>();
+            PlantsBehavior pb = other.GetComponent<PlantsBehavior>();
 
             // Seeds already grown give double energy. The total is capped at energyMax below.
             if (pb.hasGrown){

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class NodeBehavior : MonoBehaviour
+{
+    public bool evilState;
+    public int chaserLevel;
+}
