@@ -105,14 +105,9 @@ namespace UnityHost
         internal static IEnumerable<MonoBehaviour> Scripts(GameObject root) =>
             Tree(root).Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(s => s.enabled && !s.destroyed);
 
-        internal static IEnumerable<Collider2D> Colliders() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider2D>().Where(c => c.enabled && !c.destroyed);
+        internal static IEnumerable<Collider2D> Colliders() => FindAll<Collider2D>().Where(c => c.enabled && !c.destroyed);
 
-        static void Each(string message)
-        {
-            var scripts = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-            foreach (var script in scripts) Send(script, message);
-        }
+        static void Each(string message) => FindAll<MonoBehaviour>().ForEach(script => Send(script, message));
 
         // A message goes to active objects and enabled scripts only; Start comes once before the first other one.
         internal static void Send(MonoBehaviour script, string message, params object[] args)
@@ -289,8 +284,7 @@ namespace UnityHost
             float dt = Time.fixedDeltaTime;
             var colliders = Colliders().ToList();
             var bodies = colliders.ToDictionary(c => c, HasBody);
-            var bodyList = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody2D>().ToList();
-            foreach (var body in bodyList)
+            foreach (var body in FindAll<Rigidbody2D>())
             {
                 Transform t = body.transform;
                 Vector3 v = body.velocity;

@@ -32,8 +32,7 @@ namespace UnityEngine
             return Host.Copy((GameObject)original, position, rotation);
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Host.Objects().Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Host.FindAll<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
