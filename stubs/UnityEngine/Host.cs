@@ -103,9 +103,9 @@ namespace UnityHost
             new[] { root }.Concat(root.transform.children.SelectMany(c => Tree(c.gameObject)));
 
         internal static IEnumerable<MonoBehaviour> Scripts(GameObject root) =>
-            Tree(root).Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(s => s.enabled && !s.destroyed);
+            Tree(root).Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(s => s.enabled);
 
-        internal static IEnumerable<Collider2D> Colliders() => FindAll<Collider2D>().Where(c => c.enabled && !c.destroyed);
+        internal static IEnumerable<Collider2D> Colliders() => FindAll<Collider2D>().Where(c => c.enabled);
 
         static void Each(string message) => FindAll<MonoBehaviour>().ForEach(script => Send(script, message));
 
@@ -294,7 +294,7 @@ namespace UnityHost
                     t.position = (body.target ?? t.position) + v * dt;
                 }
                 else if (body.target != null) t.position = body.target.Value;
-                foreach (var own in body.gameObject.components.OfType<CircleCollider2D>().Where(c => !c.isTrigger && colliders.Contains(c)))
+                foreach (var own in body.gameObject.components.OfType<CircleCollider2D>().Where(c => !c.isTrigger && bodies.ContainsKey(c)))
                     foreach (var other in colliders.Where(c => !c.isTrigger && !bodies[c]))
                     {
                         float overlap = own.worldRadius + other.worldRadius - Distance(own, other);

@@ -62,7 +62,7 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public void SetActive(bool value)
         {
