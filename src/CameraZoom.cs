@@ -31,7 +31,7 @@ public class CameraZoom : MonoBehaviour
             {
                 // Only the band the player is in keeps counting down; the others are reset to
                 // easetime, so a timer hits zero only after the player stays in one band.
-                timer1 = Mathf.Max(timer1 - Time.fixedDeltaTime,0);
+                timer1 = Mathf.Max(timer1 - Time.deltaTime,0);
                 timer2 = easetime;
                 timer3 = easetime;
                 timer4 = easetime;
@@ -39,7 +39,7 @@ public class CameraZoom : MonoBehaviour
             }
             else if(player.R>= baseR && player.R < baseR + 10f)
             {
-                timer2 = Mathf.Max(timer2 - Time.fixedDeltaTime,0);
+                timer2 = Mathf.Max(timer2 - Time.deltaTime,0);
                     
                 timer1 = easetime;
                 timer3 = easetime;
@@ -48,7 +48,7 @@ public class CameraZoom : MonoBehaviour
             }
             else if(player.R >= baseR + 10f && player.R < baseR + 20f)
             {
-                timer3 = Mathf.Max(timer3 - Time.fixedDeltaTime,0);
+                timer3 = Mathf.Max(timer3 - Time.deltaTime,0);
                 timer1 = easetime;
                 timer2 = easetime;
                 timer4 = easetime;
@@ -56,7 +56,7 @@ public class CameraZoom : MonoBehaviour
             }
             else if(player.R >= baseR + 20f)
             {
-                timer4 = Mathf.Max(timer4 - Time.fixedDeltaTime,0);
+                timer4 = Mathf.Max(timer4 - Time.deltaTime,0);
                 timer1 = easetime;
                 timer2 = easetime;
                 timer3 = easetime;
@@ -90,7 +90,7 @@ public class CameraZoom : MonoBehaviour
 
     /// <summary>
     /// FixedUpdate also counts every timer down toward zero, so a band's timer reaches zero roughly
-    /// twice as fast as its fixedDeltaTime decrement in Update suggests.
+    /// twice as fast as its deltaTime decrement in Update suggests.
     /// </summary>
     void FixedUpdate() //把常時改變合併到fixedUpdate
     {

@@ -17,9 +17,12 @@ public class HintUI : MonoBehaviour
 
 	private void SwitchHint()
 	{
-		// The index wraps only when it equals Count exactly, so an empty list or a shrunk list
-		// fails the lookup.
-		if (PlayerPrefs.GetInt("hint") == this.hints.Count)
+		// An empty list has no hint to show; an index at or past the end of the list starts again at 0.
+		if (this.hints.Count == 0)
+		{
+			return;
+		}
+		if (PlayerPrefs.GetInt("hint") >= this.hints.Count)
 		{
 			PlayerPrefs.SetInt("hint", 0);
 		}

@@ -16,6 +16,12 @@ public class SettingsTests : SceneTest
             Assert.Equal(hint, scene.hintText.text);
             Load();
         }
+
+        // A saved index past the end of a list that has since shrunk starts again at the first hint.
+        PlayerPrefs.SetInt("hint", 5);
+        Load();
+        Host.Step();
+        Assert.Equal("按空格跳跃", scene.hintText.text);
     }
 
     [Fact]
