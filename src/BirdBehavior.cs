@@ -53,7 +53,7 @@ public class BirdBehavior : MonoBehaviour
 			this.speedT += Time.fixedDeltaTime * this.speedRatio * this.flyingVelocity;
 			// speedT/cycle times pi gives radians, so one cycle of speedT moves the bird half a
 			// circle.
-			this.deltaAngle = this.speedT / this.cycle * 3.14159274f;
+			this.deltaAngle = this.speedT / this.cycle * Mathf.PI;
 			// Orbit radius bobs by up to 5 units around baseR on a shared clock, so all birds bob
 			// in phase.
 			Vector3 v = new Vector3((this.baseR + 5f * Mathf.Sin(Time.time * 2f)) * Mathf.Sin(this.originalAngle + this.deltaAngle), (this.baseR + 5f * Mathf.Sin(Time.time * 2f)) * Mathf.Cos(this.originalAngle + this.deltaAngle), 0f);

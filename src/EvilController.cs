@@ -116,10 +116,10 @@ public class EvilController : MonoBehaviour
 		Debug.Log(this.player.degree - this.degree);
 		this.TimeManage();
 		// Angle in radians: speedT/cycle full turns plus baseDegree converted from degrees.
-		this.angle = this.speedT / this.cycle * 3.14159274f * 2f + this.baseDegree * 0.0174532924f;
+		this.angle = this.speedT / this.cycle * Mathf.PI * 2f + this.baseDegree * Mathf.Deg2Rad;
 		// Wraps to 0–360, while player.degree is compared directly, so lap wraparound can make the
 		// gap jump.
-		this.degree = 57.29578f * this.angle % 360f;
+		this.degree = Mathf.Rad2Deg * this.angle % 360f;
 		this.R = this.RGround;
 		// Keeps the chaser within 30 degrees behind the player; it is clamped there and speedrate
 		// is set to 2.
@@ -141,7 +141,7 @@ public class EvilController : MonoBehaviour
 		}
 		// Places the chaser on the ground circle at the clamped degree, measured clockwise from
 		// the y axis.
-		this.targetPosition = new Vector3(this.R * Mathf.Sin(this.degree * 0.0174532924f), this.R * Mathf.Cos(this.degree * 0.0174532924f), 0f);
+		this.targetPosition = new Vector3(this.R * Mathf.Sin(this.degree * Mathf.Deg2Rad), this.R * Mathf.Cos(this.degree * Mathf.Deg2Rad), 0f);
 		base.GetComponent<Rigidbody2D>().MovePosition(this.targetPosition);
 	}
 

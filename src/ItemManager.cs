@@ -36,7 +36,7 @@ public class ItemManager : MonoBehaviour
 	{
 		// Half the spawns sit on radius R, the rest 20–29 units higher, since Range excludes 30.
 		float num = (UnityEngine.Random.value > 0.5f) ? this.R : (this.R + (float)UnityEngine.Random.Range(20, 30));
-		Vector3 position = new Vector3(num * Mathf.Sin(0.0174532924f * degree), num * Mathf.Cos(0.0174532924f * degree), 0f);
+		Vector3 position = new Vector3(num * Mathf.Sin(Mathf.Deg2Rad * degree), num * Mathf.Cos(Mathf.Deg2Rad * degree), 0f);
 		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("White spirit"), position, Quaternion.identity) as GameObject;
 		gameObject.GetComponent<SpiritBehavior>().itemmanager = this;
 	}
@@ -44,7 +44,7 @@ public class ItemManager : MonoBehaviour
 	private void SpawnBlueAtPosition(float degree)
 	{
 		float num = (UnityEngine.Random.value > 0.5f) ? this.R : (this.R + (float)UnityEngine.Random.Range(20, 30));
-		Vector3 position = new Vector3(num * Mathf.Sin(0.0174532924f * degree), num * Mathf.Cos(0.0174532924f * degree), 0f);
+		Vector3 position = new Vector3(num * Mathf.Sin(Mathf.Deg2Rad * degree), num * Mathf.Cos(Mathf.Deg2Rad * degree), 0f);
 		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("BlueSpirit"), position, Quaternion.identity) as GameObject;
 		gameObject.GetComponent<BlueSpiritBehavior>().itemmanager = this;
 	}
