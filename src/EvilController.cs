@@ -155,7 +155,7 @@ public class EvilController : MonoBehaviour
 		{
 			this.touchstay = true;
 		}
-		this.touchcount = (float)Input.touchCount;
+		this.touchcount = Input.touchCount;
 	}
 
 	private void CheckOnGround()

@@ -17,6 +17,6 @@ public class EvilPaticleController : MonoBehaviour
 	{
 		ParticleSystem.SizeOverLifetimeModule sizeOverLifetime = this.ps.sizeOverLifetime;
 		// Particle size grows 0.2 per chaser level from 0.6, e.g. level 2 gives 1.0.
-		sizeOverLifetime.sizeMultiplier = 0.6f + (float)this.nodeBehavior.chaserLevel * 0.2f;
+		sizeOverLifetime.sizeMultiplier = 0.6f + this.nodeBehavior.chaserLevel * 0.2f;
 	}
 }

@@ -11,10 +11,8 @@ public class FrameRate : MonoBehaviour
 		}
 		else
 		{
-			float num = (float)Screen.width;
-			float num2 = (float)Screen.height;
 			// Keeps the aspect ratio at a width of 1280, e.g. 1920x1080 becomes 1280x720.
-			int height = Mathf.RoundToInt(1280f * num2 / num);
+			int height = Mathf.RoundToInt(1280f * Screen.height / Screen.width);
 			Screen.SetResolution(1280, height, true);
 			Application.targetFrameRate = 60;
 			QualitySettings.vSyncCount = 0;

@@ -35,24 +35,24 @@ public class ItemManager : MonoBehaviour
 	private void SpawnNodeAtPosition(float degree)
 	{
 		// Half the spawns sit on radius R, the rest 20–29 units higher, since Range excludes 30.
-		float num = (UnityEngine.Random.value > 0.5f) ? this.R : (this.R + (float)UnityEngine.Random.Range(20, 30));
-		Vector3 position = new Vector3(num * Mathf.Sin(Mathf.Deg2Rad * degree), num * Mathf.Cos(Mathf.Deg2Rad * degree), 0f);
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("White spirit"), position, Quaternion.identity) as GameObject;
-		gameObject.GetComponent<SpiritBehavior>().itemmanager = this;
+		float radius = (UnityEngine.Random.value > 0.5f) ? this.R : (this.R + UnityEngine.Random.Range(20, 30));
+		Vector3 position = new Vector3(radius * Mathf.Sin(Mathf.Deg2Rad * degree), radius * Mathf.Cos(Mathf.Deg2Rad * degree), 0f);
+		GameObject spirit = UnityEngine.Object.Instantiate(Resources.Load("White spirit"), position, Quaternion.identity) as GameObject;
+		spirit.GetComponent<SpiritBehavior>().itemmanager = this;
 	}
 
 	private void SpawnBlueAtPosition(float degree)
 	{
-		float num = (UnityEngine.Random.value > 0.5f) ? this.R : (this.R + (float)UnityEngine.Random.Range(20, 30));
-		Vector3 position = new Vector3(num * Mathf.Sin(Mathf.Deg2Rad * degree), num * Mathf.Cos(Mathf.Deg2Rad * degree), 0f);
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("BlueSpirit"), position, Quaternion.identity) as GameObject;
-		gameObject.GetComponent<BlueSpiritBehavior>().itemmanager = this;
+		float radius = (UnityEngine.Random.value > 0.5f) ? this.R : (this.R + UnityEngine.Random.Range(20, 30));
+		Vector3 position = new Vector3(radius * Mathf.Sin(Mathf.Deg2Rad * degree), radius * Mathf.Cos(Mathf.Deg2Rad * degree), 0f);
+		GameObject spirit = UnityEngine.Object.Instantiate(Resources.Load("BlueSpirit"), position, Quaternion.identity) as GameObject;
+		spirit.GetComponent<BlueSpiritBehavior>().itemmanager = this;
 	}
 
 	private void FixedUpdate()
 	{
 		// Total travelled degrees include laps, so thresholds keep rising past 360.
-		if ((float)this.player.degree + (float)this.player.lap * 360f > this.ItemDegree)
+		if (this.player.degree + this.player.lap * 360f > this.ItemDegree)
 		{
 			// The threshold advances even when nothing spawns, keeping spawn points evenly spaced.
 			this.ItemDegree += this.ItemIncrement;
@@ -63,7 +63,7 @@ public class ItemManager : MonoBehaviour
 				this.SpawnNodeAtPosition(this.ItemDegree - 10f);
 			}
 		}
-		if ((float)this.player.degree + (float)this.player.lap * 360f > this.BlueDegree)
+		if (this.player.degree + this.player.lap * 360f > this.BlueDegree)
 		{
 			this.BlueDegree += this.blueIncrement;
 			if (UnityEngine.Random.value > 0.7f)
