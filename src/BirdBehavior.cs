@@ -56,8 +56,8 @@ public class BirdBehavior : MonoBehaviour
 			this.deltaAngle = this.speedT / this.cycle * Mathf.PI;
 			// Orbit radius bobs by up to 5 units around baseR on a shared clock, so all birds bob
 			// in phase.
-			Vector3 v = new Vector3((this.baseR + 5f * Mathf.Sin(Time.time * 2f)) * Mathf.Sin(this.originalAngle + this.deltaAngle), (this.baseR + 5f * Mathf.Sin(Time.time * 2f)) * Mathf.Cos(this.originalAngle + this.deltaAngle), 0f);
-			base.GetComponent<Rigidbody2D>().MovePosition(v);
+			Vector3 position = new Vector3((this.baseR + 5f * Mathf.Sin(Time.time * 2f)) * Mathf.Sin(this.originalAngle + this.deltaAngle), (this.baseR + 5f * Mathf.Sin(Time.time * 2f)) * Mathf.Cos(this.originalAngle + this.deltaAngle), 0f);
+			base.GetComponent<Rigidbody2D>().MovePosition(position);
 			Vector3 up = base.transform.position.normalized;
 			// Turns the bird so its up axis points away from the planet centre.
 			base.transform.up = up;

@@ -59,7 +59,7 @@ public class PlayerController : MonoBehaviour
    private float pitchupCD;
    public float flyingCD;
 
-   private float pithIncrement = 0.2f;
+   private float pitchIncrement = 0.2f;
    private float beanPitch = 1.0f;
 
    public GameObject particle;
@@ -290,7 +290,7 @@ public class PlayerController : MonoBehaviour
               {
                     // Each Energy hit adds 0.2 pitch, capped at 3. Five quick hits go from 1.0 to
                     // 2.0.
-                    beanPitch = Mathf.Min(3, beanPitch + pithIncrement);
+                    beanPitch = Mathf.Min(3, beanPitch + pitchIncrement);
               }
               audio.pitch = beanPitch;
 
